@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Controls;
 
 using Torvoza.Core;
 using Torvoza.Common;
@@ -516,10 +515,10 @@ namespace Torvoza.Eip
         }
 
         /// <summary>
-        /// Both "New" and "Copy" reach this method. The new file name is always built from the
-        /// focused row's FileName, and fileName is only the source that gets copied. The database
-        /// row is added before the file is copied, and the copy overwrites any file with the same
-        /// name.
+        /// Both "New" and "Copy" reach this method, and fileName is the source that gets copied.
+        /// The new file name is built from the focused row's FileName for a copy, and from the
+        /// module's stock template for a new one. The database row is added before the file is
+        /// copied, and the copy overwrites any file with the same name.
         /// </summary>
         private void CopyTemplate(string fileName, bool isCopy)
         {
@@ -534,7 +533,7 @@ namespace Torvoza.Eip
                     else
                         strCopyFileName = GetNewFileName(devGridView.GetFocusedRowCellValue("FileName").ToString(), false);
                 else
-                    strCopyFileName = GetNewFileName(devGridView.GetFocusedRowCellValue("FileName").ToString(), false);
+                    strCopyFileName = GetNewFileName(defaultFileName, false);
 
                 DataTable dtNewTempLate = new DataTable("NewTempLate");
                 dtNewTempLate.Columns.Add("ID", typeof(Guid));
