@@ -18,7 +18,7 @@ namespace Torvoza.Fgs.Agent
             return Fill("SELECT " + fields + " FROM " + tableName + " WHERE 1=1 " + condition);
         }
 
-        internal static NpgsqlConnection Open()
+        private static NpgsqlConnection Open()
         {
             NpgsqlConnection connection = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["Eip"].ConnectionString);
             connection.Open();
