@@ -465,24 +465,26 @@ namespace Torvoza.Eip
         {
             // For a new template, guid is null and no row is required. Copy and rename start from
             // the focused row's current name.
-            OperatForm frm = new OperatForm();
-            frm.Type = operatType;
-            frm.ID = ConvertService.ConvertToGuid(guid);
-            if (operatType != OperatType.NewAdd)
+            using (OperatForm frm = new OperatForm())
             {
-                if (!HasSelectedRowOnGridView())
+                frm.Type = operatType;
+                frm.ID = ConvertService.ConvertToGuid(guid);
+                if (operatType != OperatType.NewAdd)
+                {
+                    if (!HasSelectedRowOnGridView())
+                        return false;
+                    frm.TemplateName = ConvertService.ConvertToString(devGridView.GetFocusedRowCellValue("TemplateName")).Trim();
+                }
+                if (frm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                {
+                    // Only a confirmed dialog updates TemplateName, so a cancelled one leaves the
+                    // previous value in place.
+                    this.TemplateName = frm.TemplateName;
+                    return true;
+                }
+                else
                     return false;
-                frm.TemplateName = ConvertService.ConvertToString(devGridView.GetFocusedRowCellValue("TemplateName")).Trim();
             }
-            if (frm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
-            {
-                // Only a confirmed dialog updates TemplateName, so a cancelled one leaves the
-                // previous value in place.
-                this.TemplateName = frm.TemplateName;
-                return true;
-            }
-            else
-                return false;
         }
 
         /// <summary>
@@ -591,7 +593,8 @@ namespace Torvoza.Eip
             DirectoryInfo dir = new DirectoryInfo(Application.StartupPath + string.Format("\\PrintSchema\\ReportSchema\\",""));
             FileInfo[] fileInfolist = dir.GetFiles();
             // Every file in the schema folder whose name contains the key and has a "_" counts.
-            // Only the text between the first and second "_" is read as a number.
+            // Only the text after the last "_" is read as a number, so copies of Purchase_01 are
+            // numbered Purchase_01_02, Purchase_01_03 and so on.
             for (int i = 0; i < fileInfolist.Length; i++)
             {
                 if (fileInfolist[i].Name.Contains(strKey))
@@ -599,7 +602,7 @@ namespace Torvoza.Eip
                     strArr = fileInfolist[i].Name.Split('_');
                     if (strArr != null && strArr.Length > 1)
                     {
-                        strOldNumber = strArr[1].Replace(".repx", "");
+                        strOldNumber = strArr[strArr.Length - 1].Replace(".repx", "");
                         intMax = ConvertService.ConvertToInt(strOldNumber) > intMax ? ConvertService.ConvertToInt(strOldNumber) : intMax;
                     }
                 }

@@ -114,6 +114,11 @@ namespace Torvoza.Eip.Tests
             Assert.Equal(2, View.FocusedRowHandle);
             Assert.Equal("A", File.ReadAllText(Path.Combine(Folder, "TCopy_02.repx")));
             Assert.Contains("复制模版", seen[0]);
+            View.FocusedRowHandle = 1;
+            Click("副本", Name("D"));
+            View.FocusedRowHandle = 1;
+            Click("副本", Name("E"));
+            Assert.Equal(new[] { "TCopy_01_02.repx", "TCopy_01_03.repx" }, Cells("FileName").Skip(3));
         }
 
         [Fact]
