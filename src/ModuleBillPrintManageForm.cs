@@ -317,7 +317,7 @@ namespace Torvoza.Eip
 
             if (!ShowOperatForm(OperatType.Rename, devGridView.GetFocusedRowCellValue("ID")))
                 return;
-            Torvoza.Fgs.Agent.BillPrintManage.Rname(_ModuleID, ConvertService.ConvertToGuid(devGridView.GetFocusedRowCellValue("ID")), TemplateName);
+            Torvoza.Fgs.Agent.BillPrintManage.Rename(_ModuleID, ConvertService.ConvertToGuid(devGridView.GetFocusedRowCellValue("ID")), TemplateName);
             RefreshData(newRowHandle);
         }
         /// <summary>
@@ -537,17 +537,17 @@ namespace Torvoza.Eip
                 else
                     strCopyFileName = GetNewFileName(defaultFileName, false);
 
-                DataTable dtNewTempLate = new DataTable("NewTempLate");
-                dtNewTempLate.Columns.Add("ID", typeof(Guid));
-                dtNewTempLate.Columns.Add("ModuleID", typeof(string));
-                dtNewTempLate.Columns.Add("TemplateName", typeof(string));
-                dtNewTempLate.Columns.Add("FileName", typeof(string));
-                dtNewTempLate.Columns.Add("OrderIndex", typeof(int));
+                DataTable dtNewTemplate = new DataTable("NewTemplate");
+                dtNewTemplate.Columns.Add("ID", typeof(Guid));
+                dtNewTemplate.Columns.Add("ModuleID", typeof(string));
+                dtNewTemplate.Columns.Add("TemplateName", typeof(string));
+                dtNewTemplate.Columns.Add("FileName", typeof(string));
+                dtNewTemplate.Columns.Add("OrderIndex", typeof(int));
                 // The new template goes after the current maximum. For example, if the highest
                 // OrderIndex is 4, the new row gets 5.
                 int intNewOrderIndex = 1 + ConvertService.ConvertToInt(((DataTable)devGridControl.DataSource).Compute("MAX(OrderIndex)", ""));
 
-                dtNewTempLate.Rows.Add(new object[]
+                dtNewTemplate.Rows.Add(new object[]
                 {
                     Guid.NewGuid(),
                     _ModuleID,
@@ -555,7 +555,7 @@ namespace Torvoza.Eip
                     strCopyFileName,
                     intNewOrderIndex
                 });
-                Torvoza.Fgs.Agent.BillPrintManage.AddTempLate(dtNewTempLate);
+                Torvoza.Fgs.Agent.BillPrintManage.AddTemplate(dtNewTemplate);
 
                 string strPath = Application.StartupPath + string.Format("\\PrintSchema\\ReportSchema\\{0}", strCopyFileName);
                 System.IO.File.Copy(fileName, strPath, true);

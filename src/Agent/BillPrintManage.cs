@@ -13,14 +13,14 @@ namespace Torvoza.Fgs.Agent
             return Generic.Fill("SELECT ID AS \"ID\", ModuleID AS \"ModuleID\", TemplateName AS \"TemplateName\", FileName AS \"FileName\", OrderIndex AS \"OrderIndex\", IsDefault AS \"IsDefault\" FROM PrintTemplate WHERE ModuleID = @p0 ORDER BY OrderIndex", moduleID).Tables[0];
         }
 
-        public static void AddTempLate(DataTable dtTemplate)
+        public static void AddTemplate(DataTable dtTemplate)
         {
             foreach (DataRow row in dtTemplate.Rows)
                 Generic.Execute("INSERT INTO PrintTemplate (ID, ModuleID, TemplateName, FileName, OrderIndex) VALUES (@p0, @p1, @p2, @p3, @p4)",
                     row["ID"], row["ModuleID"], row["TemplateName"], row["FileName"], row["OrderIndex"]);
         }
 
-        public static void Rname(string moduleID, Guid id, string templateName)
+        public static void Rename(string moduleID, Guid id, string templateName)
         {
             Generic.Execute("UPDATE PrintTemplate SET TemplateName = @p2 WHERE ModuleID = @p0 AND ID = @p1", moduleID, id, templateName);
         }
