@@ -428,11 +428,11 @@ namespace Torvoza.Eip
             {
                 // All entries are checked. If several keys match the file name, the last one
                 // enumerated wins.
-                foreach (var key in DictExData)
+                foreach (var entry in DictExData)
                 {
-                    if (strSelectFileName.Contains(key.Key.Replace(".repx", "")))
+                    if (strSelectFileName.Contains(entry.Key.Replace(".repx", "")))
                     {
-                        ds = DictExData[key.Key];
+                        ds = entry.Value;
                     }
                 }
             }
@@ -445,10 +445,10 @@ namespace Torvoza.Eip
             if (obj != null)
             {
                 IGetPrintDesignDataFrame PrintTempDesignProvider = (IGetPrintDesignDataFrame)obj;
-                DataSet isContain = PrintTempDesignProvider.GetPrintDesignDataFrame(_ModuleID, strSelectFileName);
-                if (isContain != null)
+                DataSet dsPlugin = PrintTempDesignProvider.GetPrintDesignDataFrame(_ModuleID, strSelectFileName);
+                if (dsPlugin != null)
                 {
-                    ds = isContain;
+                    ds = dsPlugin;
                 }
             }
             string strPath = Application.StartupPath + "\\PrintSchema\\ReportSchema\\" + ConvertService.ConvertToString(devGridView.GetFocusedRowCellValue("FileName")).Trim();
