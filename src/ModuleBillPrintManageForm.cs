@@ -381,7 +381,7 @@ namespace Torvoza.Eip
 
             // The last handle is RowCount - 1. For example, with 5 rows, handle 4 cannot move
             // down.
-            if (((devGridView.RowCount - 1) == devGridView.FocusedRowHandle))
+            if (devGridView.RowCount - 1 == devGridView.FocusedRowHandle)
             {
                 BusinessCommon.ShowMessage("当前选中模板已经是最后一个！", "");
                 return;
@@ -475,7 +475,7 @@ namespace Torvoza.Eip
                         return false;
                     frm.TemplateName = ConvertService.ConvertToString(devGridView.GetFocusedRowCellValue("TemplateName")).Trim();
                 }
-                if (frm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                if (frm.ShowDialog() == DialogResult.OK)
                 {
                     // Only a confirmed dialog updates TemplateName, so a cancelled one leaves the
                     // previous value in place.
@@ -590,7 +590,7 @@ namespace Torvoza.Eip
             string strOldNumber = string.Empty;
             int intMax = 0;
             string[] strArr = null;
-            DirectoryInfo dir = new DirectoryInfo(Application.StartupPath + string.Format("\\PrintSchema\\ReportSchema\\",""));
+            DirectoryInfo dir = new DirectoryInfo(Application.StartupPath + "\\PrintSchema\\ReportSchema\\");
             FileInfo[] fileInfolist = dir.GetFiles();
             // Every file in the schema folder whose name contains the key and has a "_" counts.
             // Only the text after the last "_" is read as a number, so copies of Purchase_01 are
@@ -600,7 +600,7 @@ namespace Torvoza.Eip
                 if (fileInfolist[i].Name.Contains(strKey))
                 {
                     strArr = fileInfolist[i].Name.Split('_');
-                    if (strArr != null && strArr.Length > 1)
+                    if (strArr.Length > 1)
                     {
                         strOldNumber = strArr[strArr.Length - 1].Replace(".repx", "");
                         intMax = ConvertService.ConvertToInt(strOldNumber) > intMax ? ConvertService.ConvertToInt(strOldNumber) : intMax;
